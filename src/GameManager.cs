@@ -94,6 +94,9 @@ public class GameManager : MonoBehaviour
     }
 
     public void ShowVideo() {
+        AdMobShowed.ShowAds(Ads.AdsType.Video, (name, result) => {
+
+        });
     }
 
     public void SetX(float x) {

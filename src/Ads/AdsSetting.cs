@@ -26,6 +26,11 @@ namespace Ads {
                   .AddExtra("color_bg", "000000");
         }
 
+        // An SDK event handler that puts the line into ADString.
+        internal static EventHandler<EventArgs> Report(string line) {
+            return (sender, args) => ADString.Enqueue(line);
+        }
+
         public static AdRequest CreateAdRequest()
         {
             return adb.Build();

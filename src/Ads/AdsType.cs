@@ -1,0 +1,9 @@
+namespace Ads {
+    public enum AdsType {
+        Banner,
+        Native,
+        Interstitial,
+        Video,
+        VideoUnity
+    }
+}

@@ -1,0 +1,7 @@
+public class GeneratorNickNames
+{
+    public static GeneratorNickNames CreateDefault()
+    {
+        return new GeneratorNickNames();
+    }
+}
