@@ -25,6 +25,7 @@ static class Game
         Frames(1);
         gm.StartGame();
         gm.EventStart();
+        Frames(1);
         return gm;
     }
 
