@@ -27,7 +27,8 @@ namespace Ads {
         }
 
         // An SDK event handler that puts the line into ADString.
-        internal static EventHandler<EventArgs> Report(string line) {
+        internal static EventHandler<EventArgs> Report(string line)
+        {
             return (sender, args) => ADString.Enqueue(line);
         }
 

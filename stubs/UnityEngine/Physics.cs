@@ -25,7 +25,7 @@ namespace UnityEngine
             set => transform.position = value;
         }
 
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        public void AddForce(Vector2 force, ForceMode2D mode)
         {
             if (mode == ForceMode2D.Impulse) velocity += force / mass;
         }
