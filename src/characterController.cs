@@ -147,7 +147,7 @@ public class characterController : MonoBehaviour
             foreach (ContactPoint2D contact in collision.contacts) {
                 if (!grounded) {					
                     grounded = (new Vector2 (collide.transform.position.x, collide.transform.position.y) - contact.point).y > 0 && Physics2D.OverlapCircle (groundCheck.position, groundRadius, !jumpDown ? whatIsGround.value : whatIsGround.value & platformMask.value);
-                    isGround = true;
+                    isGround = grounded;
                 }
             }
         }

@@ -17,7 +17,11 @@ public class CombatTests
         Assert.Same(gm.enemys[gm.enemys.IndexOf(human.gameObject) + 1].transform, human.AIMTarget);
         Assert.Equal(0f, cc.AimAngle);
 
-        human.gameObject.SendMessage("OnCollisionStay2D", new Collision2D { contacts = new[] { new ContactPoint2D { point = new Vector2(human.transform.position.x, 0) } } });
+        void Contact(float x, float y) => human.gameObject.SendMessage("OnCollisionStay2D", new Collision2D { contacts = new[] { new ContactPoint2D { point = new Vector2(x, y) } } });
+        Contact(human.transform.position.x + 0.5f, cc.collide.transform.position.y);
+        Assert.NotEqual("JumpEnd", cc.animator.state);
+        Contact(human.transform.position.x, 0);
+        Assert.Equal("JumpEnd", cc.animator.state);
         gm.SetX(-1);
         Frames(1);
         Assert.Equal(-1f, cc.moveF, 3);
