@@ -231,6 +231,7 @@ public class GameManager : MonoBehaviour
 
     private string interUnitID = "YOUR_INTERSTITIAL_AD_UNIT_ID";
     public void RequestInterstitial() {
+        if (this.interstitial != null) this.interstitial.Destroy();
         this.interstitial = new InterstitialAd(interUnitID);
 
         AdRequest request = createAdRequest();

@@ -111,7 +111,9 @@ public class ServicesTests
         Assert.Contains(Shown, Log(() => Frames(1)));
         var log = Log(() => Frames(740));
         Assert.DoesNotContain(Shown, log);
-        Assert.Contains(Shown, Log(() => Frames(20)));
+        log = Log(() => Frames(20));
+        Assert.Contains(Shown, log);
+        Assert.Contains("InterstitialAd YOUR_INTERSTITIAL_AD_UNIT_ID destroyed", log);
         Assert.Contains("RewardBasedVideoAd example-video shown", Log(gm.ShowVideo));
     }
 }

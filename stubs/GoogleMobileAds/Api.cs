@@ -1,5 +1,6 @@
 // Stand-in for the AdMob SDK (GoogleMobileAds.Api): an ad loads at once and raises its loaded event;
-// showing a loaded ad logs it, raises opening then closed, and uses up an interstitial or video.
+// showing a loaded ad logs it, raises opening then closed, and uses up an interstitial or video;
+// destroying an interstitial logs it.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -81,6 +82,7 @@ namespace GoogleMobileAds.Api
     {
         public InterstitialAd(string adUnitId) => this.adUnitId = adUnitId;
         public void LoadAd(AdRequest request) => Load(request, adUnitId);
+        public void Destroy() => Debug.Log("InterstitialAd " + adUnitId + " destroyed");
     }
 
     public class RewardBasedVideoAd : Ad
