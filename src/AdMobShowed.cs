@@ -136,7 +136,7 @@ public class AdMobShowed : MonoBehaviour
 
         if (_instance.adsInterstitial != null) _instance.adsInterstitial.Show(false, null);
         if (_instance.adsVideo != null) _instance.adsVideo.Show(false, null);
-        if (_instance.adsVideo != null) _instance.adsVideo.Show(false, null);
+        if (_instance.adsVideoUnity != null) _instance.adsVideoUnity.Show(false, null);
         Debug.Log("-------------End Init unity ADS-------------");
     }
 
