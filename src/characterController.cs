@@ -28,7 +28,7 @@ public class characterController : MonoBehaviour
     public Transform WeaponHand;
 
     public Item_Gun gun;
-    float shootcollDown = 0;
+    float shootCoolDown = 0;
 
     public float maxSpeed = 10f;
     [NonSerialized]
@@ -54,14 +54,14 @@ public class characterController : MonoBehaviour
         this.enabled = false;
     }
 
-    public void SetGun(Item_Gun Inputgun)
+    public void SetGun(Item_Gun inputGun)
     {
         if (gun != null)
         {
-            if (Inputgun != null)
+            if (inputGun != null)
             {
                 // Same gun name keeps the current gun, its ammo unchanged.
-                if (Inputgun.Name == gun.Name)
+                if (inputGun.Name == gun.Name)
                 {
                     return;
                 }
@@ -69,16 +69,16 @@ public class characterController : MonoBehaviour
             Destroy(gun.gameObject);
         }
         
-        if (Inputgun == null)
+        if (inputGun == null)
         {
             animator.SetInteger("GunType", 0);
             return;
         }
-        gun = Instantiate(Inputgun);
+        gun = Instantiate(inputGun);
         gun.transform.SetParent(WeaponHand, false);
         animator.SetInteger("GunType", gun.gunAnimState);
 
-        shootcollDown = Inputgun.ShootSpeed;
+        shootCoolDown = inputGun.ShootSpeed;
 
         MaxAmmo = gun.ammo;
     }
@@ -103,7 +103,7 @@ public class characterController : MonoBehaviour
   public void Shoot(bool infinity = false)
   {       
       if (gun != null) {
-          if (shootcollDown <= 0) {
+          if (shootCoolDown <= 0) {
               if (infinity && gun.ammo == 0)
               {
                   gun.ammo = MaxAmmo;
@@ -114,13 +114,13 @@ public class characterController : MonoBehaviour
               if (gun.ammo == 0) {
                   // Emptying the gun: infinite mode waits 3 s; otherwise the gun is dropped.
                   if (infinity) {
-                      shootcollDown = 3f;
+                      shootCoolDown = 3f;
                   } else {
                       MaxAmmo = 0;
                       SetGun (null);
                   }
               } else {
-                  shootcollDown = gun.ShootSpeed;
+                  shootCoolDown = gun.ShootSpeed;
               }
           }
       } else {
@@ -157,9 +157,9 @@ public class characterController : MonoBehaviour
     }
     void FixedUpdate()
     {
-        if (shootcollDown > 0)
+        if (shootCoolDown > 0)
         {
-            shootcollDown -= Time.fixedDeltaTime;
+            shootCoolDown -= Time.fixedDeltaTime;
         }
     }
     bool lastGround = false;
