@@ -183,7 +183,7 @@ public class GameManager : MonoBehaviour
         string randomName;
         do {
             randomName = NickNameList.GetRandomNickName();
-        } while(enemys.Exists(enema => enema.GetComponent<PlayerControl>().tMesh.text == randomName));
+        } while(enemys.Exists(enemy => enemy.GetComponent<PlayerControl>().tMesh.text == randomName));
         pc.SetNick(randomName);
         pc.SetColor(ColorPlayers[enemys.Count]);
 

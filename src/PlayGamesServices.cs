@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 public class PlayGamesServices : MonoBehaviour
 {
-	#region Achievments
+	#region Achievements
 	// Kill achievements
 	private static readonly List<string> _killAchievements = new List<string>
 	{
