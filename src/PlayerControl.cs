@@ -84,9 +84,9 @@ public class PlayerControl : MonoBehaviour {
 		{
 			// Positive when the target lies on the side the fighter faces, since localScale.x
 			// carries the facing sign.
-			float direction = Vector2.Dot(Vector2.right * cController.transform.localScale.x, (Vector2)(AIMTarget.position - transform.position));
+			float direction = Vector2.Dot(Vector2.right * cController.transform.localScale.x, AIMTarget.position - transform.position);
 
-			Vector2 target = (Vector2)(AIMTarget.position - transform.position);
+			Vector2 target = AIMTarget.position - transform.position;
 			// Uses the absolute x so the angle is measured relative to facing, from -90 to 90
 			// degrees.
 			cController.AimAngle  = Mathf.Atan2(target.y, Mathf.Abs(target.x)) * Mathf.Rad2Deg;
@@ -159,9 +159,9 @@ public class PlayerControl : MonoBehaviour {
 				cController.moveControl[1] = vControl.y;
 
 				if (AIMTarget != null) {
-					float direction = Vector2.Dot(Vector2.right * cController.transform.localScale.x, (Vector2)(AIMTarget.position - transform.position));
+					float direction = Vector2.Dot(Vector2.right * cController.transform.localScale.x, AIMTarget.position - transform.position);
 
-					Vector2 target = (Vector2)(AIMTarget.position - transform.position);
+					Vector2 target = AIMTarget.position - transform.position;
 					cController.AimAngle  = Mathf.Atan2(target.y, Mathf.Abs(target.x)) * Mathf.Rad2Deg;
 
 					// A human drops the target once it falls behind, so aim follows facing.
@@ -237,14 +237,14 @@ public class PlayerControl : MonoBehaviour {
 					{
 						// Humans only lock onto opponents in front; AI accepts either side if more
 						// than 0.25 units away horizontally.
-						if(Vector2.Dot(Vector2.right * cController.transform.localScale.x, (Vector2)(item.transform.position - transform.position)) > 0)
+						if(Vector2.Dot(Vector2.right * cController.transform.localScale.x, item.transform.position - transform.position) > 0)
 						{
 							nearest = item;
 							distance = magnitude;
 						}
 
 					}
-					else if(Mathf.Abs(Vector2.Dot(Vector2.right * cController.transform.localScale.x, (Vector2)(item.transform.position - transform.position))) > 0.25f)
+					else if(Mathf.Abs(Vector2.Dot(Vector2.right * cController.transform.localScale.x, item.transform.position - transform.position)) > 0.25f)
 					{
 						nearest = item;
 						distance = magnitude;

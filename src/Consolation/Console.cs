@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 namespace Consolation
@@ -133,9 +132,7 @@ namespace Consolation
                 Log log = logs[i];
                 if (collapse && i > 0)
                 {
-                    String message = logs[i - 1].message;
-
-                    if (log.message == message)
+                    if (log.message == logs[i - 1].message)
                     {
                         continue;
                     }
